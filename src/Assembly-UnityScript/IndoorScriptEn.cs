@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+using UnityScript;
+using UnityScript.Lang;
+
+[Serializable]
+public class IndoorScriptEn : IndoorScript {
+    public IndoorScriptEn() {
+    }
+}
