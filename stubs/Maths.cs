@@ -61,7 +61,7 @@ namespace UnityEngine {
         }
         static float Wrap(float radians) {
             float d = MathF.Round(radians * Mathf.Rad2Deg, 4) % 360;
-            return d < 0 ? d + 360 : d;
+            return d < 0 ? d + 360 : d + 0f;
         }
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F3}, {1:F3}, {2:F3}, {3:F3})", x, y, z, w);
     }
