@@ -180,4 +180,72 @@ public class PlayerTests {
         Run("send EnterSettings");
         Assert.True(Drawn("toggle \"Açık\" on"));
     }
+
+    [Fact]
+    public void NarrativeCyclesPlayTheThreeToursInTurnThenTheMenu() {
+        Start();
+        Run("send setAction narrativeCycles", "wait 10");
+        Assert.True(Drawn("scrollbar 0.37 of 4.00"));
+        Run("tap 504 30");
+        Assert.Equal(2, Clip("GuidedTour1").time, 1);
+        Run("tap 50 790", "wait 5");
+        float paused = Clip("GuidedTour1").time;
+        Run("wait 5");
+        Assert.Equal(paused, Clip("GuidedTour1").time);
+        Run("tap 50 790", "wait 70");
+        Assert.False(Clip("GuidedTour1").enabled);
+        Assert.True(Clip("GuidedTour2").speed > 0);
+        Run("wait 120");
+        Assert.True(Clip("GuidedTour3").speed > 0);
+        Run("wait 120");
+        Assert.False(Drawn("button"));
+    }
+
+    [Fact]
+    public void FreeTourPointTurnsTheCameraToItAndReturns() {
+        Start();
+        Run("send setAction freeTour", "tap 1024 768");
+        Assert.Contains("The Deesis", Caption);
+        Run("wait 100");
+        Assert.Equal(3, Clip("FreeTour").time, 2);
+        Assert.Equal("(350.0, 40.0, 0.0)", Rig.rotation.eulerAngles.ToString());
+        Assert.Equal(35, Fov);
+        Run("tap 1000 1000", "wait 85");
+        Assert.False(Drawn("button"));
+        Assert.InRange(Clip("FreeTour").time, 0.03f, 0.3f);
+        Run("wait 20");
+        Assert.False(Drawn("label"));
+        Assert.True(Clip("FreeTour").speed > 0);
+        Run("drag 800 800 1200 800");
+        Assert.True(Math.Abs(Rig.rotation.eulerAngles.y - 40 * Clip("FreeTour").time / 6) > 10);
+    }
+
+    [Fact]
+    public void MuseumLogoShowsTheInfoOverTheTourUntilATap() {
+        Start();
+        Run("send setAction freeTour", "tap 1800 200");
+        Assert.True(Drawn("texture museumInfoTexture"));
+        Assert.True(Drawn("texture mapTexture"));
+        Run("tap 1000 1000");
+        Assert.False(Drawn("texture museumInfoTexture"));
+        Assert.True(Drawn("button pauseTexture"));
+    }
+
+    [Fact]
+    public void AboutDrawsItsPage() {
+        Start();
+        Run("send setAction aboutChoraApp");
+        Assert.True(Drawn("texture aboutTexture"));
+    }
+
+    [Fact]
+    public void ExteriorViewTutorialShowsWhenIdleUntilATouch() {
+        Start();
+        Run("tap 302 1152", "wait 3600");
+        Assert.False(Drawn("texture tutorialTexture"));
+        Run("wait 1");
+        Assert.True(Drawn("texture tutorialTexture"));
+        Run("tap 1000 800");
+        Assert.False(Drawn("texture tutorialTexture"));
+    }
 }

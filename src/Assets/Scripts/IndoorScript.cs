@@ -400,6 +400,7 @@ public class IndoorScript : MonoBehaviour {
 			temp_vec3.y = temp_int;
 			cam.transform.localEulerAngles = temp_vec3;
 			resetAnimations();
+			StartCameraAnimation("GuidedTour"+(subMode+1));
 			backgroundAudio.volume = musicVolume;
 			paused = false;
 		}else{
@@ -439,6 +440,7 @@ public class IndoorScript : MonoBehaviour {
 			temp_vec3 = cam.transform.localEulerAngles;
 			temp_vec3.y = temp_int;
 			cam.transform.localEulerAngles = temp_vec3;
+			StartCameraAnimation("FreeTour");
 			paused = false;
 		}
 		if(0.Equals(newMode)){
@@ -528,6 +530,15 @@ public class IndoorScript : MonoBehaviour {
 				mode = -5;
 				resetAnimations();
 				activeNavigator = mainMenuLayout;
+			}else if("museumInfoNonNavigating".Equals(action)){ //museum info over the tour, a tap goes back
+				if(mode==-2){
+					paused = false;
+					mode=previousMode;
+				}else{
+					previousMode=mode;
+					mode=-2;
+					paused = true;
+				}
 			}else if("museumInfo".Equals(action)){
 				activeNavigator=museumInfoMenu;
 				EnterMode(5);
@@ -600,6 +611,7 @@ public class IndoorScript : MonoBehaviour {
 					if(!activeITAudio.isPlaying)activeITAudio.Play();
 				}
 			}else if(mode==2){
+				animation["GuidedTour"+(subMode+1)].speed = paused ? 0 : 1;
 				if (Input.GetMouseButtonDown(0) && mapRect.Contains(Input.mousePosition) && mapOn==true) mapOpen = -mapOpen; 
 			}else if(mode==3){ //free tour
 				
@@ -618,6 +630,8 @@ public class IndoorScript : MonoBehaviour {
 						anchorFOV = transform.Find("Camera").camera.fieldOfView;
 						
 						targetTime = targetData[temp2].z;
+						returnTime = animation["FreeTour"].time;
+						targetTimeLeft = targetTime-returnTime;
 						targetFov = targetData[temp2].w;
 						rotationX = targetData[temp2].x;
 						rotationY = targetData[temp2].y;
@@ -716,6 +730,19 @@ public class IndoorScript : MonoBehaviour {
 						}
 					}
 				}
+				AnimationState freeTour = animation["FreeTour"];
+				if(hasTarget||returning){ //run to the data point's time, or back to where the tour was
+					float timeLeft = targetTime-freeTour.time;
+					freeTour.speed = timeLeft>0 ? 1 : -1;
+					if(Mathf.Abs(timeLeft)<0.05f){
+						freeTour.time = targetTime;
+						freeTour.speed = 0;
+						if(returning){
+							returning = false;
+							paused = false;
+						}
+					}
+				}else freeTour.speed = paused ? 0 : 1;
 			}else if(mode==4){//judgement scene
 				if(Input.touchCount==1){
 					if(Input.touches[0].phase==TouchPhase.Began){
@@ -1032,18 +1059,19 @@ public class IndoorScript : MonoBehaviour {
 		GUI.DrawTexture (new Rect(0, 0, Screen.width, 108*Screen.width/2048), topBarTexture, ScaleMode.StretchToFill, true, 0);
 		GUI.DrawTexture (new Rect(0, Screen.height-109*Screen.width/2048, Screen.width, 109*Screen.width/2048), bottomBarTexture, ScaleMode.StretchToFill, true, 0);
 		if(mode==0 && tutorialTimer<0)  tutorialShown=true;
+		if(mode==0 && tutorialTimer<0)  GUI.DrawTexture (new Rect(0,0, Screen.width, Screen.height),tutorialTexture,ScaleMode.ScaleToFit,true,0);
 		if(mode==3||mode==2||mode==1)
 		if(!infoTextActive && !returning){
 			if(paused) paused = !GUI.Button (new Rect(10,768*(1536f/1536f)-50, Screen.width*0.04f,Screen.width*0.025f), playTexture);
 			else paused = GUI.Button (new Rect(10,768*(1536f/1536f)-50, Screen.width*0.04f,Screen.width*0.025f), pauseTexture);
-			if(mode==1)hScrollbarValue=activeITCameraAnim.time;
-			var temp_length = animation["FreeTour"].length;
-			if(mode==1)temp_length = activeITCameraAnim.length;
+			AnimationState tourAnim = mode==1 ? activeITCameraAnim : animation[mode==2 ? "GuidedTour"+(subMode+1) : "FreeTour"]; //the playing clip
+			hScrollbarValue=tourAnim.time;
+			var temp_length = tourAnim.length;
 			var returnedValue = GUI.HorizontalScrollbar (new Rect(20 + Screen.width*0.05f, 1475*(1536f/1536f), Screen.width*0.95f-230, 200), hScrollbarValue, 5.0f, 0.0f, temp_length+5);
 			if(returnedValue != hScrollbarValue){
 				hScrollbarValue = returnedValue;
+				tourAnim.time=hScrollbarValue;
 				if(mode==1){
-					activeITCameraAnim.time=hScrollbarValue;
 					SeekObjectAnimations(activeITAnimations,hScrollbarValue);
 					activeITAudio.time=hScrollbarValue;
 				}
@@ -1086,6 +1114,8 @@ public class IndoorScript : MonoBehaviour {
 			}
 			GUI.Label(new Rect(0,Screen.height*0.8177083f,Screen.width,100), currentCaption, subtitleStyle);
 		}
+		if(mode==-2)GUI.DrawTexture (new Rect(0,0, Screen.width, Screen.height),museumInfoTexture,ScaleMode.ScaleToFit,true,0);
+		if(mode==8)GUI.DrawTexture (new Rect(0,0, Screen.width, Screen.height),aboutTexture,ScaleMode.ScaleToFit,true,0);
 		if(mode==3||mode==2|| (mode==-2||(mode==-1 && previousMode!=0 && previousMode!=1 && previousMode!=4))){
             if(mapOn){
 				//gui map
