@@ -89,7 +89,6 @@ namespace UnityEngine {
         // Builds a level's objects; the start supplies it.
         public static Action<int> levelBuilder;
 
-        public static IEnumerable<GameObject> objects => scene;
         public static IEnumerable<T> Components<T>() where T : Component => scene.SelectMany(o => o.components.OfType<T>()).ToList();
 
         internal static void Request(int level) => requestedLevel = level;
