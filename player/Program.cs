@@ -38,9 +38,7 @@ public static class Player {
         if (w.Length == 3 && w[0] == "tap" && numbers) {
             Frames(1, Touch(TouchPhase.Began, n[0], n[1]));
             Frames(1, Touch(TouchPhase.Ended, n[0], n[1]));
-        } else if (w.Length == 5 && w[0] == "drag" && numbers) {
-            Gesture(n);
-        } else if (w.Length == 9 && w[0] == "pinch" && numbers) {
+        } else if ((w.Length == 5 && w[0] == "drag" || w.Length == 9 && w[0] == "pinch") && numbers) {
             Gesture(n);
         } else if (w.Length == 2 && w[0] == "wait" && numbers) {
             Frames((int)n[0]);

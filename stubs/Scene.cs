@@ -96,7 +96,7 @@ namespace UnityEngine {
         public static void LoadLevel(int level) {
             scene.Clear();
             levelBuilder(level);
-            List<MonoBehaviour> behaviours = Components<MonoBehaviour>().ToList();
+            IEnumerable<MonoBehaviour> behaviours = Components<MonoBehaviour>();
             foreach (MonoBehaviour b in behaviours) Call(b, "Main");
             foreach (MonoBehaviour b in behaviours) Call(b, "Start");
         }
