@@ -87,6 +87,14 @@ public class PlayerTests {
         Assert.Contains("Theodore Metochites", Caption);
         Run("tap 50 790", "wait 120");
         Assert.False(Drawn("button"));
+        Screen.width = 1024; Screen.height = 768;
+        try {
+            Start();
+            Run("tap 505 576", "tap 30 420", "tap 357 15", "wait 10");
+            Assert.Equal(5, Clip("InTimeTour").time, 1);
+        } finally {
+            Screen.width = 2048; Screen.height = 1536;
+        }
     }
 
     [Fact]
@@ -197,7 +205,10 @@ public class PlayerTests {
         Assert.True(Clip("GuidedTour2").speed > 0);
         Run("wait 120");
         Assert.True(Clip("GuidedTour3").speed > 0);
-        Run("wait 120");
+        Run("tap 1800 200");
+        Assert.True(Drawn("texture museumInfoTexture"));
+        Assert.True(Drawn("texture musicButton"));
+        Run("tap 1000 1000", "wait 120");
         Assert.False(Drawn("button"));
     }
 

@@ -1062,12 +1062,12 @@ public class IndoorScript : MonoBehaviour {
 		if(mode==0 && tutorialTimer<0)  GUI.DrawTexture (new Rect(0,0, Screen.width, Screen.height),tutorialTexture,ScaleMode.ScaleToFit,true,0);
 		if(mode==3||mode==2||mode==1)
 		if(!infoTextActive && !returning){
-			if(paused) paused = !GUI.Button (new Rect(10,768*(1536f/1536f)-50, Screen.width*0.04f,Screen.width*0.025f), playTexture);
-			else paused = GUI.Button (new Rect(10,768*(1536f/1536f)-50, Screen.width*0.04f,Screen.width*0.025f), pauseTexture);
+			if(paused) paused = !GUI.Button (new Rect(10,768*(Screen.height/1536f)-50, Screen.width*0.04f,Screen.width*0.025f), playTexture);
+			else paused = GUI.Button (new Rect(10,768*(Screen.height/1536f)-50, Screen.width*0.04f,Screen.width*0.025f), pauseTexture);
 			AnimationState tourAnim = mode==1 ? activeITCameraAnim : animation[mode==2 ? "GuidedTour"+(subMode+1) : "FreeTour"]; //the playing clip
 			hScrollbarValue=tourAnim.time;
 			var temp_length = tourAnim.length;
-			var returnedValue = GUI.HorizontalScrollbar (new Rect(20 + Screen.width*0.05f, 1475*(1536f/1536f), Screen.width*0.95f-230, 200), hScrollbarValue, 5.0f, 0.0f, temp_length+5);
+			var returnedValue = GUI.HorizontalScrollbar (new Rect(20 + Screen.width*0.05f, 1475*(Screen.height/1536f), Screen.width*0.95f-230, 200), hScrollbarValue, 5.0f, 0.0f, temp_length+5);
 			if(returnedValue != hScrollbarValue){
 				hScrollbarValue = returnedValue;
 				tourAnim.time=hScrollbarValue;
@@ -1204,7 +1204,7 @@ public class IndoorScript : MonoBehaviour {
 		generalSceneOverlay[1]=mapOnArray;
 		generalSceneOverlay[2]=new Array(new object[]{ //general museum info button
 		"museumInfoNonNavigating",null,true,museumLogoTexture,null,new Rect(Screen.width-widthRatio*460,Screen.height-widthRatio*350,(Screen.width/2048f)*478,(Screen.width/2048f)*513),false,null});
-		generalSceneOverlay[2]=musicOnArray;
+		generalSceneOverlay[3]=musicOnArray;
 		mainMenuLayout[0]=new Array(new object[]{
 		"choraInTime",null,false,null,null,new Rect(770*widthRatio,114f*Screen.height/1536f,480*widthRatio,540f*Screen.height/1536f),false,null});
 		mainMenuLayout[1]=new Array(new object[]{
