@@ -1,7 +1,4 @@
 using System;
-using UnityEngine;
-using UnityScript;
-using UnityScript.Lang;
 
 [Serializable]
 public enum ConstraintAxis {

@@ -1,13 +1,8 @@
 using System;
 using UnityEngine;
-using UnityScript;
-using UnityScript.Lang;
 
 [Serializable]
 public class InitScript : MonoBehaviour {
-
-    public InitScript() {
-    }
 
     public virtual void Start() {
         QualitySettings.SetQualityLevel(1, true);
