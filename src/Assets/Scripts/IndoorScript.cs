@@ -621,20 +621,20 @@ public class IndoorScript : MonoBehaviour {
                     Ray ray = cam.camera.ScreenPointToRay(Input.mousePosition);
                     RaycastHit hit = new RaycastHit();
                     if(Physics.Raycast(ray, out hit, 4000)){
-						string[] temp1 = hit.collider.name.Split(new char[]{"_"[0]}); //splices out name of the data point
-						int temp2 = int.Parse(temp1[3])-1;
-						infoText=freeTourTexts[temp2].text;
+						string[] nameParts = hit.collider.name.Split(new char[]{"_"[0]}); //splices out name of the data point
+						int pointIndex = int.Parse(nameParts[3])-1;
+						infoText=freeTourTexts[pointIndex].text;
 						infoTextActive = true;
 						gotTarget = true;
 						
 						anchorFOV = transform.Find("Camera").camera.fieldOfView;
 						
-						targetTime = targetData[temp2].z;
+						targetTime = targetData[pointIndex].z;
 						returnTime = animation["FreeTour"].time;
 						targetTimeLeft = targetTime-returnTime;
-						targetFov = targetData[temp2].w;
-						rotationX = targetData[temp2].x;
-						rotationY = targetData[temp2].y;
+						targetFov = targetData[pointIndex].w;
+						rotationX = targetData[pointIndex].x;
+						rotationY = targetData[pointIndex].y;
 					}
 				}
 				if(infoTextActive){
@@ -813,10 +813,10 @@ public class IndoorScript : MonoBehaviour {
 					}else if(Input.touches[0].phase==TouchPhase.Ended && Input.touches[1].phase==TouchPhase.Ended){
 						hasAnchor=false;
 					}else if((Input.touches[0].phase==TouchPhase.Moved || Input.touches[1].phase==TouchPhase.Moved)){
-						var judgeOldDistance=Vector2.Distance(Input.touches[0].position,Input.touches[1].position);
+						var judgeDistance=Vector2.Distance(Input.touches[0].position,Input.touches[1].position);
 						var judgeMidPoint=(Input.touches[0].position+Input.touches[1].position)*0.5f;
 
-						judgeZoomX = anchorJudgeZoomX+(anchorDistance-judgeOldDistance)*sensitivityZ*sensitivityFactor*8;
+						judgeZoomX = anchorJudgeZoomX+(anchorDistance-judgeDistance)*sensitivityZ*sensitivityFactor*8;
 						if(judgeZoomX<512)judgeZoomX = 512;
 						if(judgeZoomX>(1750/Screen.height)*Screen.width)judgeZoomX = (1750/Screen.height)*Screen.width;
 						judgeZoomY = judgeZoomX/Screen.width*Screen.height;
@@ -934,18 +934,18 @@ public class IndoorScript : MonoBehaviour {
 						derivativeY+=rotationY;
 						transform.position=Vector3.zero;
 						transform.rotation=Quaternion.Euler(0,-rotationX,0)*Quaternion.Euler(0,0,-rotationY);
-						var temp= anchorZoom+(anchorDistance-distance)*sensitivityZZ*sensitivityFactor;
-						if(temp>1.3f){
-							temp=1.3f;
+						var zoom= anchorZoom+(anchorDistance-distance)*sensitivityZZ*sensitivityFactor;
+						if(zoom>1.3f){
+							zoom=1.3f;
 							anchorDistance=distance;
-							anchorZoom=temp;
+							anchorZoom=zoom;
 						}
-						if(temp<0.6f){
-							temp=0.6f;
+						if(zoom<0.6f){
+							zoom=0.6f;
 							anchorDistance=distance;
-							anchorZoom=temp;
+							anchorZoom=zoom;
 						}
-						outdoorZoom = temp;
+						outdoorZoom = zoom;
 						transform.position = transform.TransformPoint(new Vector3(4000,450,0)*outdoorZoom);
 					}
 				}else{
@@ -1031,10 +1031,10 @@ public class IndoorScript : MonoBehaviour {
 						if(timeNow<safetyRange) transform.Find("Camera").camera.fieldOfView=Mathf.Lerp(targetFov,anchorFOV,SmoothStep(timeNow/safetyRange));
 					}
 					if(returning){//restore fov back to normal
-						var temp = transform.Find("Camera").camera.fieldOfView;
-						if(temp<70){ //preferably restore fov when user started dragging
-						temp+=1;
-						transform.Find("Camera").camera.fieldOfView=temp;
+						var fov = transform.Find("Camera").camera.fieldOfView;
+						if(fov<70){ //preferably restore fov when user started dragging
+						fov+=1;
+						transform.Find("Camera").camera.fieldOfView=fov;
 						}
 					}
 				}
@@ -1130,8 +1130,8 @@ public class IndoorScript : MonoBehaviour {
                 var mapX = (mapPositionX/2048)*Screen.width;
                 var mapY = (Screen.height*(1-mapPositionY/1536));
 				mapRect = new Rect(mapX, (mapY-mapHeight), mapWidth, mapHeight);
-                var mapCamWidth = 0.40576172f*Screen.width*mapRatio;
-                var mapCamHeight = 0.54817708f*Screen.height*mapRatio;
+                var mapAreaWidth = 0.40576172f*Screen.width*mapRatio;
+                var mapAreaHeight = 0.54817708f*Screen.height*mapRatio;
                 var mapPosX = (mapPositionX/2048)*Screen.width;
                 var mapPosY = (mapPositionY/1536)*Screen.height;
                 var mapOffsetX = ((mapPositionX+174*mapRatio)/2048)*Screen.width;
@@ -1139,15 +1139,15 @@ public class IndoorScript : MonoBehaviour {
                 var mapCameraWidth = 0.081054688f*Screen.width*mapRatio;
                 var mapCameraHeight = 0.118489583f*Screen.height*mapRatio;
 				
-                var mapCamPosX = ((1195-transform.Find("Camera").position.x)/2663)*mapCamWidth+mapOffsetX; //get cam pos to scale
-                var mapCamPosY = mapCamPosX-mapCameraWidth/2;
-                var mapCamPosZ = (transform.Find("Camera").position.z-(-1030))/2704*mapCamHeight+mapOffsetY;
-                var mapCamPosW = mapCamPosZ-mapCameraHeight;
+                var mapCamX = ((1195-transform.Find("Camera").position.x)/2663)*mapAreaWidth+mapOffsetX; //get cam pos to scale
+                var mapCamLeft = mapCamX-mapCameraWidth/2;
+                var mapCamY = (transform.Find("Camera").position.z-(-1030))/2704*mapAreaHeight+mapOffsetY;
+                var mapCamTop = mapCamY-mapCameraHeight;
                 GUI.DrawTexture(new Rect(mapPosX,mapPosY,mapWidth,mapHeight),mapTexture,ScaleMode.ScaleToFit,true,0);
                 var matrixBackup = GUI.matrix;
-                var temp2 = transform.Find("Camera").forward;
-                GUIUtility.RotateAroundPivot(-Mathf.Atan2(temp2.z,temp2.x)*57.29578f-90,new Vector2(mapCamPosX,mapCamPosZ));
-                GUI.DrawTexture(new Rect(mapCamPosY,mapCamPosW,mapCameraWidth,mapCameraHeight),mapCameraTexture,ScaleMode.ScaleToFit,true,0);
+                var cameraForward = transform.Find("Camera").forward;
+                GUIUtility.RotateAroundPivot(-Mathf.Atan2(cameraForward.z,cameraForward.x)*57.29578f-90,new Vector2(mapCamX,mapCamY));
+                GUI.DrawTexture(new Rect(mapCamLeft,mapCamTop,mapCameraWidth,mapCameraHeight),mapCameraTexture,ScaleMode.ScaleToFit,true,0);
                 GUI.matrix=matrixBackup;
             }
         }

@@ -40,7 +40,7 @@ public class OutdoorScript : MonoBehaviour {
 
     public virtual void Update() {
         GameObject go = GameObject.Find("group_outdoorscene");
-        float vectorBetweenFingers;
+        float distanceBetweenFingers;
         Vector2 centerBetweenFingers;
         float fov;
             if((Input.touchCount==1)){
@@ -108,7 +108,7 @@ public class OutdoorScript : MonoBehaviour {
                 }
                 else if((Input.GetTouch(0).phase==TouchPhase.Moved)||(Input.GetTouch(1).phase==TouchPhase.Moved))
                 {
-                    vectorBetweenFingers=Vector2.Distance(Input.GetTouch(0).position,Input.GetTouch(1).position);
+                    distanceBetweenFingers=Vector2.Distance(Input.GetTouch(0).position,Input.GetTouch(1).position);
                     centerBetweenFingers=((Input.GetTouch(0).position+Input.GetTouch(1).position)*0.5f);
                     this.derivativeX=(-this.rotationX);
                     this.derivativeY=-this.rotationY;
@@ -131,19 +131,19 @@ public class OutdoorScript : MonoBehaviour {
                     this.derivativeX+=this.rotationX;
                     this.derivativeY+=this.rotationY;
                     GameObject.Find("group_outdoorscene").transform.rotation = (Quaternion.Euler(0, 0, this.rotationY) * Quaternion.Euler(0, this.rotationX, 0));
-                    fov=((this.anchorFOV+((this.anchorDistance-vectorBetweenFingers)*0.1f)));
+                    fov=((this.anchorFOV+((this.anchorDistance-distanceBetweenFingers)*0.1f)));
                     if((fov<=90)){
                     }
                     else  {
                         fov=90;
-                        this.anchorDistance=vectorBetweenFingers;
+                        this.anchorDistance=distanceBetweenFingers;
                         this.anchorFOV=fov;
                     }
                     if((fov>=20)){
                     }
                     else  {
                         fov=20;
-                        this.anchorDistance=vectorBetweenFingers;
+                        this.anchorDistance=distanceBetweenFingers;
                         this.anchorFOV=fov;
                     }
                     transform.Find("Camera").camera.fieldOfView=fov;
