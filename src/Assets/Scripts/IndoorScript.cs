@@ -381,23 +381,21 @@ public class IndoorScript : MonoBehaviour {
 		anim.enabled=false;
 	}
 
-    public virtual void EnterMode(object newMode){
+    public virtual void EnterMode(int newMode){
 		Transform cam = transform.Find("Camera");
 		gotTarget = false; //can only hit one data point at a time, but an action can cancel it
 		hasTarget = false;
 		returning = false;
 		infoTextActive = false;
-		int temp_int;
 		Vector3 temp_vec3;
-		if(2.Equals(newMode)){
+		if(newMode==2){
 			if(mode!=2 && mode!=-2){ //para animations support
 			    subMode=0;
 			}
 			cam.camera.cullingMask=(1<<8)|(1<<1);
 			cam.camera.fieldOfView=defaultFOV;
-			temp_int=270;
 			temp_vec3 = cam.transform.localEulerAngles;
-			temp_vec3.y = temp_int;
+			temp_vec3.y = 270;
 			cam.transform.localEulerAngles = temp_vec3;
 			resetAnimations();
 			StartCameraAnimation("GuidedTour"+(subMode+1));
@@ -409,12 +407,11 @@ public class IndoorScript : MonoBehaviour {
 			StopCameraAnimation("GuidedTour3");
 			backgroundAudio.volume = musicVolume;
 		}
-		if(1.Equals(newMode)){
+		if(newMode==1){
 			cam.camera.cullingMask=(1<<10)|(1<<9)|(1<<8)|(1<<1);
 			cam.camera.fieldOfView=60;
-			temp_int=270;
 			temp_vec3 = cam.transform.localEulerAngles;
-			temp_vec3.y = temp_int;
+			temp_vec3.y = 270;
 			cam.transform.localEulerAngles = temp_vec3;
 			activeITCameraAnim = animation["InTimeTour"];
 			activeITAnimations = inTimeAnimations;
@@ -430,27 +427,25 @@ public class IndoorScript : MonoBehaviour {
 			StopCameraAnimation("InTimeTour");
 			StopObjectAnimations(activeITAnimations);
 			activeITAudio.Stop();
-			if(!2.Equals(newMode))backgroundAudio.volume = musicVolume;
+			if(newMode!=2)backgroundAudio.volume = musicVolume;
 		}
-		if(3.Equals(newMode)){
+		if(newMode==3){
 			if(highlightsOn) cam.camera.cullingMask=(1<<13)|(1<<12)|(1<<1);
 			else cam.camera.cullingMask=(1<<8)|(1<<1);
 			cam.camera.fieldOfView=defaultFOV;
-			temp_int=180;
 			temp_vec3 = cam.transform.localEulerAngles;
-			temp_vec3.y = temp_int;
+			temp_vec3.y = 180;
 			cam.transform.localEulerAngles = temp_vec3;
 			StartCameraAnimation("FreeTour");
 			paused = false;
 		}
-		if(0.Equals(newMode)){
+		if(newMode==0){
 			transform.Find("Camera").camera.cullingMask=(1<<9)|(1<<1);
 			transform.position=Vector3.zero;
             transform.rotation=Quaternion.Euler(0,-rotationX,0)*Quaternion.Euler(0,0,-rotationY);
 			transform.position = transform.TransformPoint(new Vector3(4000,450,0)*outdoorZoom);
-			temp_int=270;
 			temp_vec3 = cam.transform.localEulerAngles;
-			temp_vec3.y = temp_int;
+			temp_vec3.y = 270;
 			cam.transform.localEulerAngles = temp_vec3;
 			rotationX=240;
 			rotationY=0;
@@ -459,7 +454,7 @@ public class IndoorScript : MonoBehaviour {
 			SeekObjectAnimations(new string[]{"minaret"},300);
 			gotAnchor=false;
 		}
-		mode = (int)newMode;
+		mode = newMode;
 	}
 	
 	public virtual void EnterMenu(){
@@ -474,10 +469,10 @@ public class IndoorScript : MonoBehaviour {
 		paused = true;
 	}
 
-    public virtual object checkForNewMenuAction(object menuArray, Vector2 point){
+    public virtual object checkForNewMenuAction(Array menuArray, Vector2 point){
         point.y=Screen.height-point.y;
 		object returnAction=null;
-        foreach(Array each in (Array)menuArray){
+        foreach(Array each in menuArray){
         	Rect buttonRect=(Rect)each[5];
         	if(buttonRect.Contains(point)&&!"narrativeCycles".Equals(each[0])&&each[0]!=null){
 				Debug.Log(point.ToString()+each[5]);
@@ -833,9 +828,6 @@ public class IndoorScript : MonoBehaviour {
 				}
 			}else if(mode==-1 || mode==5 || mode==6 || mode==7){
                 if (Input.GetMouseButtonDown(0)){
-                    var hitPos=-1;
-                    
-                    var touchY=Screen.height-Input.mousePosition.y;
                     if(mode==-1 && previousMode<=4){
 						paused = false;
                         mode=previousMode;
@@ -972,10 +964,7 @@ public class IndoorScript : MonoBehaviour {
 				if(gotAnchor){ //got an anchor, which means we are giving drag control back to the user
 					gotAnchor=false;
 					if(quatT<=1f&&quatT>=0f) {
-						float tempx = transform.rotation.x;
-						float tempy = transform.rotation.y;
-						float tempz = transform.rotation.z;
-						refRotNow = new Quaternion(tempx,tempy,tempz,transform.rotation.w);
+						refRotNow = new Quaternion(transform.rotation.x,transform.rotation.y,transform.rotation.z,transform.rotation.w);
 						refRot = Quaternion.Slerp(quat,refRotNow,SmoothStep(quatT));
 					}else{
 						refRot = new Quaternion(transform.rotation.x,transform.rotation.y,transform.rotation.z,transform.rotation.w);//not a proper copying, but should be okay
@@ -1004,10 +993,7 @@ public class IndoorScript : MonoBehaviour {
 					transform.rotation=quat; //directly manipulating rot rather then quat cause a lot of mess
 					quatT=0;
 				}else if(quatT<1.0f){ //last when something happens, we do slerp
-					float tempx = transform.rotation.x;
-					float tempy = transform.rotation.y;
-					float tempz = transform.rotation.z;
-					refRotNow = new Quaternion(tempx,tempy,tempz,transform.rotation.w);
+					refRotNow = new Quaternion(transform.rotation.x,transform.rotation.y,transform.rotation.z,transform.rotation.w);
 					if(hasTarget){
 						transform.rotation=Quaternion.Slerp(startRot,quat,SmoothStep(quatT));
 					}else transform.rotation=Quaternion.Slerp(quat,refRotNow,SmoothStep(quatT));
@@ -1042,12 +1028,10 @@ public class IndoorScript : MonoBehaviour {
 		}
 		
 	public virtual void DrawNewGUI(){ //draws the gui items from the arrays of textures and such
-			Array array;
-			foreach(Array eachArray in activeNavigator){
-				array = eachArray;
+			foreach(Array array in activeNavigator){
 				Texture temp_texture = true.Equals(array[7]) ? array[4] as Texture : array[3] as Texture; //selected toggle or regular texture
 				if(temp_texture){ //don't draw unless there is a texture
-					GUI.DrawTexture (((Rect)array[5]), temp_texture, ScaleMode.StretchToFill, true, 0);
+					GUI.DrawTexture ((Rect)array[5], temp_texture, ScaleMode.StretchToFill, true, 0);
 				}
 			}
 	}
@@ -1153,8 +1137,6 @@ public class IndoorScript : MonoBehaviour {
         }
 		if(mode==-1 || mode==5 || mode==6 || mode==7){ //drawing the menu (or any other menu like page)
 			if(mode==5||mode==7)GUI.DrawTexture (new Rect(0,0, Screen.width, Screen.height),blackTexture,ScaleMode.ZoomToFit,true,0); //black fill behind menu images
-			var tempInt = previousMode; //for settings so page stays live behind screen
-			if(mode==5||mode==6||mode==7)tempInt=mode;
 			if(mode==5)GUI.DrawTexture (new Rect(0,0, Screen.width, Screen.height),museumInfoTexture,ScaleMode.ScaleToFit,true,0);
 			if(mode==6){ //settings
 				subtitlesOn = GUILayout.Toggle(subtitlesOn, settingsStrings[6]);
