@@ -1018,7 +1018,7 @@ public class IndoorScript : MonoBehaviour {
 					}
 					if(returning){//restore fov back to normal
 						var fov = transform.Find("Camera").camera.fieldOfView;
-						if(fov<70){ //preferably restore fov when user started dragging
+						if(fov<defaultFOV){ //preferably restore fov when user started dragging
 						fov+=1;
 						transform.Find("Camera").camera.fieldOfView=fov;
 						}
@@ -1130,7 +1130,7 @@ public class IndoorScript : MonoBehaviour {
                 GUI.DrawTexture(new Rect(mapPosX,mapPosY,mapWidth,mapHeight),mapTexture,ScaleMode.ScaleToFit,true,0);
                 var matrixBackup = GUI.matrix;
                 var cameraForward = transform.Find("Camera").forward;
-                GUIUtility.RotateAroundPivot(-Mathf.Atan2(cameraForward.z,cameraForward.x)*57.29578f-90,new Vector2(mapCamX,mapCamY));
+                GUIUtility.RotateAroundPivot(-Mathf.Atan2(cameraForward.z,cameraForward.x)*Mathf.Rad2Deg-90,new Vector2(mapCamX,mapCamY));
                 GUI.DrawTexture(new Rect(mapCamLeft,mapCamTop,mapCameraWidth,mapCameraHeight),mapCameraTexture,ScaleMode.ScaleToFit,true,0);
                 GUI.matrix=matrixBackup;
             }
@@ -1185,7 +1185,7 @@ public class IndoorScript : MonoBehaviour {
 		"menuButtonAction",null,true,menuButtonTexture,null,new Rect(Screen.width-topIconWidth*1.3f,topIconPlaceY,topIconWidth,topIconWidth),false,null});
 		generalSceneOverlay[1]=mapOnArray;
 		generalSceneOverlay[2]=new Array(new object[]{ //general museum info button
-		"museumInfoNonNavigating",null,true,museumLogoTexture,null,new Rect(Screen.width-widthRatio*460,Screen.height-widthRatio*350,(Screen.width/2048f)*478,(Screen.width/2048f)*513),false,null});
+		"museumInfoNonNavigating",null,true,museumLogoTexture,null,new Rect(Screen.width-widthRatio*460,Screen.height-widthRatio*350,widthRatio*478,widthRatio*513),false,null});
 		generalSceneOverlay[3]=musicOnArray;
 		mainMenuLayout[0]=new Array(new object[]{
 		"choraInTime",null,false,null,null,new Rect(770*widthRatio,114f*Screen.height/1536f,480*widthRatio,540f*Screen.height/1536f),false,null});
@@ -1218,7 +1218,7 @@ public class IndoorScript : MonoBehaviour {
 		freeToureOverlay[0]=new Array(new object[]{ //free tour
 		"menuButtonAction",null,true,menuButtonTexture,null,new Rect(Screen.width-topIconWidth*1.3f,topIconPlaceY,topIconWidth,topIconWidth),false,null});
 		freeToureOverlay[1]=new Array(new object[]{ //general museum info button
-		"museumInfoNonNavigating",null,true,museumLogoTexture,null,new Rect(Screen.width-widthRatio*460,Screen.height-widthRatio*350,(Screen.width/2048f)*478,(Screen.width/2048f)*513),false,null});
+		"museumInfoNonNavigating",null,true,museumLogoTexture,null,new Rect(Screen.width-widthRatio*460,Screen.height-widthRatio*350,widthRatio*478,widthRatio*513),false,null});
 		freeToureOverlay[2]=musicOnArray;
 		freeToureOverlay[3]=mapOnArray;
 	}
