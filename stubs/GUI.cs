@@ -1,7 +1,7 @@
 // A stand-in for the Unity engine, not Unity: immediate-mode GUI with no renderer; each call of a frame is recorded.
 using System.Collections.Generic;
 using System.Globalization;
-using M = System.Numerics.Matrix4x4;
+using Matrix4x4 = System.Numerics.Matrix4x4;
 
 namespace UnityEngine {
     public enum ScaleMode { StretchToFill, ScaleToFit, ZoomToFit }
@@ -28,11 +28,11 @@ namespace UnityEngine {
         // What the last frame drew, in order.
         public static readonly List<string> drawn = new List<string>();
         public static GUISkin skin;
-        public static M matrix = M.Identity;
+        public static Matrix4x4 matrix = Matrix4x4.Identity;
 
         internal static void BeginFrame() {
             drawn.Clear();
-            matrix = M.Identity;
+            matrix = Matrix4x4.Identity;
             GUILayout.BeginArea(new Rect(0, 0, Screen.width, Screen.height));
         }
         internal static void Record(string what, Rect r) => drawn.Add(what + " " + r);
@@ -92,7 +92,7 @@ namespace UnityEngine {
     public static class GUIUtility {
         public static void RotateAroundPivot(float angle, Vector2 pivot) {
             System.Numerics.Vector2 p = new System.Numerics.Vector2(pivot.x, pivot.y);
-            GUI.matrix = M.CreateRotationZ(angle * Mathf.Deg2Rad, new System.Numerics.Vector3(p, 0)) * GUI.matrix;
+            GUI.matrix = Matrix4x4.CreateRotationZ(angle * Mathf.Deg2Rad, new System.Numerics.Vector3(p, 0)) * GUI.matrix;
         }
     }
 }
